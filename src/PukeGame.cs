@@ -321,6 +321,7 @@ public class PukeGame : MonoBehaviour
 			{
 				if( !_response.HasErrors )
 				{
+					m_isConnected = true;
 					WriteUserProfile();
 					UpdateLeaderBoard();
 				}
