@@ -21,10 +21,15 @@ public class GameTests
 		UnityEngine.Random.InitState( 1 );
 	}
 
-	// A new start of the program: a new process would begin with no PukeGame.
-	static void StartProgram()
+	// A new process would begin with no PukeGame.
+	static void NewProcess()
 	{
 		typeof( PukeGame ).GetField( "s_instance", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, null );
+	}
+
+	static void StartProgram()
+	{
+		NewProcess();
 		Host.Start();
 	}
 
@@ -95,7 +100,7 @@ public class GameTests
 	[Fact]
 	public void StartScreenHidesOnceBootHasLoadedOrAtOnceComingBack()
 	{
-		typeof( PukeGame ).GetField( "s_instance", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, null );
+		NewProcess();
 		Engine.Reset();
 		Scenes.Register();
 		SceneManager.LoadSceneAsync( "MainMenu" );

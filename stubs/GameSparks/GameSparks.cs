@@ -132,7 +132,7 @@ namespace GameSparks.Api.Requests
 		public void Send( Action<LogEventResponse> _callback )
 		{
 			var players = Service.Load();
-			bool valid = m_eventKey == "SCORE_EVT" && Service.s_signedIn != null && players.ContainsKey( Service.s_signedIn ) && m_attributes.ContainsKey( "SCORE" );
+			bool valid = m_eventKey == "SCORE_EVT" && Service.s_signedIn != null && players.ContainsKey( Service.s_signedIn );
 			if( valid )
 			{
 				Service.Player player = players[ Service.s_signedIn ];
