@@ -155,7 +155,9 @@ public class Enemy : Boomer
 
 		Move();
 
-		if (Player != null && m_isPlayerFollower && Player.IsPlaying && m_state != EnemyState.GoToPlayer && Vector3.Distance(Player.transform.position, transform.position) < m_followPlayerDistance)
+		if (Player != null && m_isPlayerFollower && Player.IsPlaying && m_state != EnemyState.GoToPlayer &&
+			m_state != EnemyState.Dead && m_state != EnemyState.Puke && m_state != EnemyState.GonnaPuke && m_state != EnemyState.EatPuke &&
+			Vector3.Distance(Player.transform.position, transform.position) < m_followPlayerDistance)
 		{
 			PlayGoToPlayerAnim();
 			m_state = EnemyState.GoToPlayer;
@@ -440,6 +442,7 @@ public class Enemy : Boomer
 				OnScoreIncrease.Invoke(-m_scoreValue);
 			}
 
+			m_pukeSource.Stop();
 			StartMoving(Random.insideUnitCircle.normalized, true);
 
 			if (OnPukeTargetExit != null)

@@ -276,15 +276,16 @@ public class GameTests
 		Playing();
 		ClearAround();
 		Enemy person = Enemies( "Basic" )[ 0 ], dog = Enemies( "Chien" )[ 0 ];
+		person.transform.position = Player.transform.position + new Vector3( 0, 1, 0 );
 		person.Puke( true );
 		Assert.Contains( "score: 10", Do( "wait 0.1" ) );
 		dog.transform.position = Zone( person );
 		Assert.Contains( "score: 0", Do( "wait 0.1" ) );
+		// Near the player, the dog eats before it hunts.
 		Assert.Equal( Color.cyan, Colour( dog ) );
 		Assert.Equal( Color.magenta, Colour( person ) );
 
-		dog.transform.position = Player.transform.position + new Vector3( 0, 1.5f, 0 );
-		Do( "play 2.5 puke" );
+		Do( "play 3 puke" );
 		Assert.True( Player.IsDead );
 		Assert.Equal( Color.magenta, Colour( dog ) );
 	}
