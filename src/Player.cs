@@ -67,6 +67,8 @@ public class Player : Boomer
 			m_playerState = PlayerState.Playing;
 			m_pukingCooldown = 0;
 			m_pukeParticleSystem.Stop();
+			m_pukeZone.enabled = false;
+			PlayRunAnim();
 		}
 		else
 		{

@@ -178,11 +178,16 @@ public class PukeGame : MonoBehaviour
 			FileStream fs = File.Open( filePath, FileMode.Open );
 			BinaryReader reader = new BinaryReader( fs );
 
-			m_playerName = reader.ReadString();
-			Xp = reader.ReadInt32();
-			m_upgrade.ReadProgression( reader );
-
-			reader.Close();
+			try
+			{
+				m_playerName = reader.ReadString();
+				Xp = reader.ReadInt32();
+				m_upgrade.ReadProgression( reader );
+			}
+			finally
+			{
+				reader.Close();
+			}
 
 			Connect();
 		}

@@ -60,6 +60,11 @@ public class Upgrade : ScriptableObject
 			set;
 		}
 
+		public int LevelCount
+		{
+			get { return m_levels.Count; }
+		}
+
 		public Level Level
 		{
 			get { return m_levels[ CurrentLevel ]; }
@@ -100,13 +105,16 @@ public class Upgrade : ScriptableObject
 
 	public void ReadProgression( BinaryReader _reader )
 	{
-		// The stored count drives the loop, so it must not exceed m_upgrades.Count. Read levels
-		// are not checked against m_levels.
+		// Levels stored for settings the asset no longer holds are skipped, and each level is kept
+		// within its setting's levels.
 		int count = _reader.ReadInt32();
 		for( int i = 0; i < count; i++ )
 		{
 			int level = _reader.ReadInt32();
-			m_upgrades[ i ].CurrentLevel = level;
+			if( i < m_upgrades.Count )
+			{
+				m_upgrades[ i ].CurrentLevel = Mathf.Clamp( level, 0, m_upgrades[ i ].LevelCount - 1 );
+			}
 		}
 	}
 

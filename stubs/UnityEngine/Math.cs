@@ -93,6 +93,7 @@ namespace UnityEngine
 	{
 		public static float Sign( float _f ) { return _f >= 0 ? 1 : -1; }
 		public static int FloorToInt( float _f ) { return (int)System.Math.Floor( _f ); }
+		public static int Clamp( int _value, int _min, int _max ) { return System.Math.Clamp( _value, _min, _max ); }
 	}
 
 	public static class Random
