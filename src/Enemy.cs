@@ -330,8 +330,8 @@ public class Enemy : Boomer
 
 	void Move()
 	{
-		Vector3 vector3 = m_velocity * Time.deltaTime;
-		transform.position += vector3;
+		Vector3 displacement = m_velocity * Time.deltaTime;
+		transform.position += displacement;
 	}
 
 	void Stop()
