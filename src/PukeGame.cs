@@ -301,13 +301,13 @@ public class PukeGame : MonoBehaviour
 			{
 				if( !_response.HasErrors )
 				{
-					int _index = 0;
+					int index = 0;
 					foreach( var entry in _response.Data )
 					{
-						string _name = entry.UserName;
-						string _score = entry.JSONData[ "SCORE" ].ToString();
-						m_leaderboardRanks[ _index ].text = ( _index + 1 ) + ". " + _name + " : " + _score;
-						_index++;
+						string userName = entry.UserName;
+						string score = entry.JSONData[ "SCORE" ].ToString();
+						m_leaderboardRanks[ index ].text = ( index + 1 ) + ". " + userName + " : " + score;
+						index++;
 					}
 				}
 				else
