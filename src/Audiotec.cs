@@ -64,9 +64,9 @@ public class Audiotec : ScriptableObject
 	{
 		switch (_enemyType)
 		{
-			case Enemy.EnemyType.Basic: return GetRandomSource(s_instance.m_basicVomit);
-			case Enemy.EnemyType.Fat: return GetRandomSource(s_instance.m_fatVomit);
-			case Enemy.EnemyType.Kid: return GetRandomSource(s_instance.m_kidVomit);
+			case Enemy.EnemyType.Basic: return GetRandomClip(s_instance.m_basicVomit);
+			case Enemy.EnemyType.Fat: return GetRandomClip(s_instance.m_fatVomit);
+			case Enemy.EnemyType.Kid: return GetRandomClip(s_instance.m_kidVomit);
 
 			// Enemy types without a case here return null, so callers must handle a missing clip.
 			default: return null;
@@ -77,9 +77,9 @@ public class Audiotec : ScriptableObject
 	{
 		switch (_enemyType)
 		{
-			case Enemy.EnemyType.Basic: return GetRandomSource(s_instance.m_basicFlee);
-			case Enemy.EnemyType.Fat: return GetRandomSource(s_instance.m_fatFlee);
-			case Enemy.EnemyType.Kid: return GetRandomSource(s_instance.m_kidFlee);
+			case Enemy.EnemyType.Basic: return GetRandomClip(s_instance.m_basicFlee);
+			case Enemy.EnemyType.Fat: return GetRandomClip(s_instance.m_fatFlee);
+			case Enemy.EnemyType.Kid: return GetRandomClip(s_instance.m_kidFlee);
 
 			default: return null;
 		}
@@ -89,8 +89,8 @@ public class Audiotec : ScriptableObject
 	/// Each read picks a fresh random clip, so a caller that needs the same loop to stop or repeat
 	/// must keep the returned clip.
 	/// </summary>
-	public static AudioClip Puking { get { return GetRandomSource(s_instance.m_vomitLoop); } }
-	public static AudioClip DogEating { get { return GetRandomSource(s_instance.m_dogEatLoop); } }
+	public static AudioClip Puking { get { return GetRandomClip(s_instance.m_vomitLoop); } }
+	public static AudioClip DogEating { get { return GetRandomClip(s_instance.m_dogEatLoop); } }
 
 	public static AudioClip BuyUpgrade { get { return s_instance.m_uiBuyUpgrade; } }
 	public static AudioClip Countdown1 { get { return s_instance.m_uiCountdown1; } }
@@ -98,18 +98,18 @@ public class Audiotec : ScriptableObject
 	public static AudioClip Countdown3 { get { return s_instance.m_uiCountdown3; } }
 	public static AudioClip CountdownGo { get { return s_instance.m_uiCountdownGo; } }
 	public static AudioClip StartGame { get { return s_instance.m_uiStartGame; } }
-	public static AudioClip ButtonOver { get { return GetRandomSource(s_instance.m_uiButtonOver); } }
+	public static AudioClip ButtonOver { get { return GetRandomClip(s_instance.m_uiButtonOver); } }
 	public static AudioClip Click { get { return s_instance.m_uiButtonClick; } }
 
 	public static AudioClip PlayerHoldVomit { get { return s_instance.m_playerHoldVomit; } }
-	public static AudioClip PlayerVomit { get { return GetRandomSource(s_instance.m_playerVomits); } }
+	public static AudioClip PlayerVomit { get { return GetRandomClip(s_instance.m_playerVomits); } }
 
 	/// <summary>
 	/// The integer Random.Range excludes its upper bound, so a length of 3 yields index 0, 1 or 2.
 	/// An empty array gives Range(0, 0), which is 0, and indexing then throws, so every array field
 	/// needs at least one clip.
 	/// </summary>
-	private static AudioClip GetRandomSource(AudioClip[] _clips)
+	private static AudioClip GetRandomClip(AudioClip[] _clips)
 	{
 		return _clips[Random.Range(0, _clips.Length)];
 	}
